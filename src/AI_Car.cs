@@ -82,7 +82,7 @@ public class AI_Car : MonoBehaviour
 
         for (int i = 0; i < pathTransforms.Length; i++)
         {
-            if (pathTransforms[i] != transform)
+            if (pathTransforms[i] != pathGroup)
             {
                 path.Add(pathTransforms[i]);
             }

@@ -24,5 +24,9 @@ public class Bike : MonoBehaviour {
 				P.Game_Over ();
 			}
 		}
+		if (other.gameObject.tag == "Coin")
+		{
+			other.GetComponent<Rotation_Car> ().TriggerEnter ();
+		}
 	}
 }

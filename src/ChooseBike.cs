@@ -191,7 +191,7 @@ public class ChooseBike : MonoBehaviour
         yield return www;
         if (www.error == null)
         {
-            GameObject getObjectADS = GameObject.Find("Add");
+            GameObject getObjectADS = GameObject.Find("Mobile_AD");
             if (getObjectADS)
             {
                 GoogleMobileAdsDemoScript ADS = getObjectADS.GetComponent<GoogleMobileAdsDemoScript>();

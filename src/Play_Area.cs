@@ -304,7 +304,7 @@ public class Play_Area : MonoBehaviour {
 		if (www.error == null) 
 		{
 			PlayerPrefs.SetInt ("GameOver", 1);
-			GameObject G = GameObject.Find ("Add");
+			GameObject G = GameObject.Find ("Mobile_AD");
 
 			if (G) {
 

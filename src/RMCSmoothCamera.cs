@@ -29,7 +29,10 @@ public class RMCSmoothCamera : MonoBehaviour {
 	{
 		int MS = PlayerPrefs.GetInt("sound2");
 		if (MS != 1) {
-			
+			GameObject gameObj = GameObject.Find ("forSound");
+			if (gameObj) {
+				gameObj.GetComponent<BGSound> ().BTEffect ();
+			}
 		}
 	}
 	public void CameraClick()
