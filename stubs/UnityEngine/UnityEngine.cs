@@ -293,8 +293,6 @@ namespace UnityEngine
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator *(Vector3 a, float f) { return new Vector3(a.x * f, a.y * f, a.z * f); }
-        public static Vector3 operator *(float f, Vector3 a) { return a * f; }
-        public static Vector3 operator /(Vector3 a, float f) { return a * (1 / f); }
         public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
     }
 
@@ -372,7 +370,6 @@ namespace UnityEngine
         public static float timeScale = 1;
         public static float fixedDeltaTime = 0.02f;
         public static int frameCount;
-        public static float time { get { return (float)clock; } }
     }
 
     public static class PlayerPrefs
@@ -421,14 +418,13 @@ namespace UnityEngine
     public class WWW
     {
         public string error;
-        public string text;
 
         public WWW(string url)
         {
             try
             {
                 using (HttpClient client = new HttpClient())
-                    text = client.GetStringAsync(url).Result;
+                    client.GetStringAsync(url).Wait();
             }
             catch (Exception e)
             {
