@@ -46,10 +46,12 @@ public static class Game
             case "release":
                 if (!a)
                     break;
-                foreach (IPointerDownHandler h in a.GetComponents<IPointerDownHandler>().Where(h => w[0] == "press"))
-                    h.OnPointerDown(new PointerEventData());
-                foreach (IPointerUpHandler h in a.GetComponents<IPointerUpHandler>().Where(h => w[0] == "release"))
-                    h.OnPointerUp(new PointerEventData());
+                if (w[0] == "press")
+                    foreach (IPointerDownHandler h in a.GetComponents<IPointerDownHandler>())
+                        h.OnPointerDown(new PointerEventData());
+                else
+                    foreach (IPointerUpHandler h in a.GetComponents<IPointerUpHandler>())
+                        h.OnPointerUp(new PointerEventData());
                 return;
             case "wait":
                 for (int i = (int)Math.Round(float.Parse(w[1]) / Step); i > 0; i--)
