@@ -100,7 +100,7 @@ public static class Game
 
     public static string Screen()
     {
-        StringBuilder s = new StringBuilder("scene " + Application.loadedLevelName + "\n");
+        StringBuilder s = new StringBuilder("scene " + Application.loadedLevelName + ", time scale " + Time.timeScale + ", sound volume " + AudioListener.volume + "\n");
         foreach (GameObject o in Host.Objects.Where(o => o.transform.parent == null))
             Print(s, o, "");
         s.Append("PlayerPrefs " + string.Join(" ", Host.Prefs.Select(p => p.Key + "=" + p.Value)) + "\n");

@@ -150,6 +150,7 @@ public class Play_Area : MonoBehaviour {
 	public void Restart_Click()
 	{
 		
+		AudioListener.volume = 1;
 		Application.LoadLevel ("Loding...");
 	}
 	void Time_StarDisplay()

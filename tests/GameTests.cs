@@ -168,13 +168,13 @@ public class GameTests
     }
 
     [Fact]
-    public void Loading_CountsToHundred_RestartsTime_HidesBanners_ThenRides()
+    public void Loading_CountsToHundred_RestartsTimeAndSound_HidesBanners_ThenRides()
     {
         Ride("click Puase_Click");
         Log();
         Run("click Restart_Click", "wait 1");
         Assert.Equal("ad: Top banner hidden\nad: Bottom banner hidden\n", Log());
-        Assert.Equal(1, Time.timeScale);
+        Assert.Equal((1f, 1f), (Time.timeScale, AudioListener.volume));
         Assert.Equal("50%", Text("countertxt"));
         Assert.Equal(0.5f, Get<Image>("LevelSCR").fillAmount);
         Run("wait 0.98");
