@@ -17,7 +17,7 @@ public class AI_Car : MonoBehaviour
     public float TurnSpeed = 6f;
     public float MaxSpeed = 25f;
     private float topSpeed = 25f;
-    private float decellarationSpeed = 500f;
+    private float brakeTorque = 500f;
     private float maxsteer = 50f;
 
     public float distance;
@@ -99,12 +99,12 @@ public class AI_Car : MonoBehaviour
         // x divided by magnitude is the sine of the bearing to the target, so steering stays
         // within plus or minus maxsteer. A target 45 degrees to the right gives 0.707 * 50, about
         // 35 degrees.
-        float newSteery = (relativeVector.x / relativeVector.magnitude) * maxsteer;
+        float newSteer = (relativeVector.x / relativeVector.magnitude) * maxsteer;
 
         // Only the first two colliders steer, so the front wheels must come first in
         // WheelColliders.
-        WheelColliders[0].steerAngle = newSteery;
-        WheelColliders[1].steerAngle = newSteery;
+        WheelColliders[0].steerAngle = newSteer;
+        WheelColliders[1].steerAngle = newSteer;
 
         if (relativeVector.magnitude <= distance)
         {
@@ -159,7 +159,7 @@ public class AI_Car : MonoBehaviour
 
             foreach (WheelCollider WC in WheelColliders)
             {
-                WC.brakeTorque = decellarationSpeed;
+                WC.brakeTorque = brakeTorque;
             }
         }
     }
@@ -186,13 +186,13 @@ public class AI_Car : MonoBehaviour
         {
             yield return new WaitForSeconds(ResetTime);
 
-            double XX = System.Math.Round(this.transform.position.x, 2);
-            double ZZ = System.Math.Round(this.transform.position.z, 2);
+            double x = System.Math.Round(this.transform.position.x, 2);
+            double z = System.Math.Round(this.transform.position.z, 2);
 
-            double XX1 = System.Math.Round(MyLastPosition.x, 2);
-            double ZZ1 = System.Math.Round(MyLastPosition.z, 2);
+            double lastX = System.Math.Round(MyLastPosition.x, 2);
+            double lastZ = System.Math.Round(MyLastPosition.z, 2);
 
-            if (XX1 == XX && ZZ1 == ZZ)
+            if (lastX == x && lastZ == z)
             {
                 ResetMe();
             }
