@@ -7,11 +7,11 @@ using UnityEngine;
 public class Acci_Check : MonoBehaviour
 {
     /* Need to Connect Script with AI Cars to Controll Them*/
-    AI_Car PC;
+    AI_Car ParentCar;
     void Start()
     {
         // The AI_Car must be on the direct parent of this object.
-        PC = transform.parent.gameObject.GetComponent<AI_Car>();
+        ParentCar = transform.parent.gameObject.GetComponent<AI_Car>();
     }
 
     void OnTriggerEnter(Collider other)
@@ -19,16 +19,16 @@ public class Acci_Check : MonoBehaviour
         if (other.gameObject.tag == "Bike")
         {
             Debug.Log(transform.tag);
-            if (PC.gameObject.activeSelf)
+            if (ParentCar.gameObject.activeSelf)
             {
-                PC.GetComponent<Rigidbody>().velocity = Vector3.zero;
-                PC.IsRunnable = false;
-                foreach (WheelCollider WC in PC.WheelColliders)
+                ParentCar.GetComponent<Rigidbody>().velocity = Vector3.zero;
+                ParentCar.IsRunnable = false;
+                foreach (WheelCollider WC in ParentCar.WheelColliders)
                 {
                     WC.motorTorque = 0;
                 }
 
-                foreach (WheelCollider WC in PC.WheelColliders)
+                foreach (WheelCollider WC in ParentCar.WheelColliders)
                 {
                     // 90000 is the same brake torque BreakCar uses, which holds the wheels in
                     // place.
@@ -39,16 +39,16 @@ public class Acci_Check : MonoBehaviour
 
         if (other.gameObject.tag == "AI_Car")
         {
-            if (PC.gameObject.activeSelf)
+            if (ParentCar.gameObject.activeSelf)
             {
-                PC.GetComponent<Rigidbody>().velocity = Vector3.zero;
-                PC.IsRunnable = false;
-                foreach (WheelCollider WC in PC.WheelColliders)
+                ParentCar.GetComponent<Rigidbody>().velocity = Vector3.zero;
+                ParentCar.IsRunnable = false;
+                foreach (WheelCollider WC in ParentCar.WheelColliders)
                 {
                     WC.motorTorque = 0;
                 }
 
-                foreach (WheelCollider WC in PC.WheelColliders)
+                foreach (WheelCollider WC in ParentCar.WheelColliders)
                 {
                     WC.brakeTorque = 90000;
                 }
@@ -60,14 +60,14 @@ public class Acci_Check : MonoBehaviour
     {
         if (other.gameObject.tag == "AI_Car" || other.gameObject.tag == "Bike")
         {
-            if (PC.gameObject.activeSelf)
+            if (ParentCar.gameObject.activeSelf)
             {
-                PC.GetComponent<Rigidbody>().velocity = Vector3.zero;
+                ParentCar.GetComponent<Rigidbody>().velocity = Vector3.zero;
                 // Only the brake is released here. Motor torque comes back from RunJeep on the
                 // next Update once IsRunnable is true. Any one exit resumes the car, even if
                 // another object is still inside.
-                PC.IsRunnable = true;
-                foreach (WheelCollider WC in PC.WheelColliders)
+                ParentCar.IsRunnable = true;
+                foreach (WheelCollider WC in ParentCar.WheelColliders)
                 {
                     WC.brakeTorque = 0;
                 }
