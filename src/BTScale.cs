@@ -10,18 +10,18 @@ public class BTScale : MonoBehaviour
     {
         // The reference size is 1032 by 600. The smaller ratio is used so the element fits both
         // ways. A parent of 2064 by 900 gives ratios of 2 and 1.5, so the scale is 1.5.
-        float currentWidth = parentsize.rect.width / 1032f;
-        float currentHeight = parentsize.rect.height / 600f;
+        float widthScale = parentsize.rect.width / 1032f;
+        float heightScale = parentsize.rect.height / 600f;
 
-        float currentScale = 0f;
-        if (currentWidth < currentHeight)
+        float scale = 0f;
+        if (widthScale < heightScale)
         {
-            currentScale = currentWidth;
+            scale = widthScale;
         }
         else
         {
-            currentScale = currentHeight;
+            scale = heightScale;
         }
-        gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2((realwidth * currentScale), (realheight * currentScale));
+        gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2((realwidth * scale), (realheight * scale));
     }
 }
