@@ -12,13 +12,13 @@ public class RMCSmoothCamera : MonoBehaviour {
 
 	// Use this for initialization
 	public void Start () {
-		int Turck = PlayerPrefs.GetInt("MyBike");
+		int bikeIndex = PlayerPrefs.GetInt("MyBike");
 		foreach (GameObject Bike in UserTruck) 
 		{
 			Bike.SetActive(false);
 		}
-		UserTruck [Turck].SetActive (true);
-		target = UserTruck [Turck].transform;
+		UserTruck [bikeIndex].SetActive (true);
+		target = UserTruck [bikeIndex].transform;
 		transform.position = target.position;
 		if (target.GetComponentInChildren<Camera>()) {
 			target.GetComponentInChildren<Camera>().enabled = false;
