@@ -6,7 +6,7 @@ public class Loading : MonoBehaviour
 {
 
     public Image LevelSCR;
-    private AsyncOperation ASY;
+    private AsyncOperation sceneLoad;
     private float COUNTER = 0.0f;
     public Text countertxt;
     void Start()
@@ -14,14 +14,14 @@ public class Loading : MonoBehaviour
         // WaitForSeconds uses scaled time, so a time scale of 0 left over from a paused game would
         // freeze the counter.
         Time.timeScale = 1.0f;
-        ASY = Application.LoadLevelAsync("PlayArea");
+        sceneLoad = Application.LoadLevelAsync("PlayArea");
         // The scene loads in the background but is only shown once the counter reaches 100.
-        ASY.allowSceneActivation = false;
+        sceneLoad.allowSceneActivation = false;
         StartCoroutine("StartCounter");
-        GameObject getObjeck = GameObject.Find("Mobile_AD");
-        if (getObjeck)
+        GameObject getObject = GameObject.Find("Mobile_AD");
+        if (getObject)
         {
-            GoogleMobileAdsDemoScript Adshide = getObjeck.GetComponent<GoogleMobileAdsDemoScript>();
+            GoogleMobileAdsDemoScript Adshide = getObject.GetComponent<GoogleMobileAdsDemoScript>();
             Adshide.HideBannerTop();
             Adshide.HideBannerAds();
         }
@@ -38,12 +38,12 @@ public class Loading : MonoBehaviour
             COUNTER++;
 
             LevelSCR.fillAmount = COUNTER / 100;
-            countertxt.text = string.Empty + COUNTER + "%";
+            countertxt.text = COUNTER + "%";
 
             if (COUNTER >= 100)
             {
                 StopCoroutine("StartCounter");
-                ASY.allowSceneActivation = true;
+                sceneLoad.allowSceneActivation = true;
             }
         }
     }
