@@ -36,10 +36,10 @@ public class ChooseBike : MonoBehaviour
         Fill_Amount();
         Car_Select();
         // Looked up by name. If no object has that name, the banner is left as it is.
-        GameObject getObjeck = GameObject.Find("Mobile_AD");
-        if (getObjeck)
+        GameObject getObject = GameObject.Find("Mobile_AD");
+        if (getObject)
         {
-            GoogleMobileAdsDemoScript ADS_hide = getObjeck.GetComponent<GoogleMobileAdsDemoScript>();
+            GoogleMobileAdsDemoScript ADS_hide = getObject.GetComponent<GoogleMobileAdsDemoScript>();
             ADS_hide.HideBannerAds();
         }
     }
@@ -236,8 +236,7 @@ public class ChooseBike : MonoBehaviour
     /******** buy **********/
     public void Buy_Click()
     {
-        int price;
-        price = PlayerPrefs.GetInt(_Current + "price");
+        int price = PlayerPrefs.GetInt(_Current + "price");
         BuyCanvas.enabled = false;
         // A price equal to the balance is allowed and leaves 0 coins.
         if (price <= PlayerPrefs.GetInt("Total_Coin"))
