@@ -21,7 +21,7 @@ public class Play_Area : MonoBehaviour {
 	public GameObject RightA;
 	public Canvas GameOver;
 	public Canvas NoInternet;
-	Vector3 BikePositin;
+	Vector3 BikePosition;
 
 	void Start () 
 	{
@@ -30,7 +30,7 @@ public class Play_Area : MonoBehaviour {
 
 
 		VolumeONOFF ();
-		BikePositin = gameObject.GetComponent<RMCSmoothCamera> ().UserTruck [PlayerPrefs.GetInt ("MyBike")].transform.position;
+		BikePosition = gameObject.GetComponent<RMCSmoothCamera> ().UserTruck [PlayerPrefs.GetInt ("MyBike")].transform.position;
 
 		GameObject G = GameObject.Find ("Mobile_AD");
 
@@ -50,7 +50,7 @@ public class Play_Area : MonoBehaviour {
 
 	void Update () 
 	{
-		Time_StarDisplay ();
+		Timer_Display ();
 			Meter ();
 		CoinBox.text = PlayerPrefs.GetInt ("Total_Coin").ToString ();
 	}
@@ -153,7 +153,7 @@ public class Play_Area : MonoBehaviour {
 		AudioListener.volume = 1;
 		Application.LoadLevel ("Loding...");
 	}
-	void Time_StarDisplay()
+	void Timer_Display()
 	{
 
 		TimerCounter = Mathf.Max (0, TimerCounter - Time.deltaTime);
@@ -176,17 +176,15 @@ public class Play_Area : MonoBehaviour {
 	}
 	public void Stunt_Click()
 	{
-		string B = ""+CurrentAnim;
-		Animation CurrentState = gameObject.GetComponent<RMCSmoothCamera> ().UserTruck [PlayerPrefs.GetInt ("MyBike")].GetComponentInChildren<Animation> ();
+		Animation BikeAnimation = gameObject.GetComponent<RMCSmoothCamera> ().UserTruck [PlayerPrefs.GetInt ("MyBike")].GetComponentInChildren<Animation> ();
 
-		if (!CurrentState.IsPlaying (B)) {
+		if (!BikeAnimation.IsPlaying ("" + CurrentAnim)) {
 			CurrentAnim++;
 			if (CurrentAnim == 7)
 			{
 				CurrentAnim = 1;
 			}
-			string S = "" + CurrentAnim;
-			CurrentState.Play (S);
+			BikeAnimation.Play ("" + CurrentAnim);
 		}
 		else
 		{
@@ -251,9 +249,7 @@ public class Play_Area : MonoBehaviour {
 		Nitro.interactable = false;
 
 		RMCRealisticMotorcycleController.Boost = true;
-		int AutoToruqe = 0;
-
-		AutoToruqe = (int)GetComponent<RMCSmoothCamera> ().UserTruck [PlayerPrefs.GetInt ("MyBike")].GetComponent<RMCRealisticMotorcycleController> ().EngineTorque;
+		int OldTorque = (int)GetComponent<RMCSmoothCamera> ().UserTruck [PlayerPrefs.GetInt ("MyBike")].GetComponent<RMCRealisticMotorcycleController> ().EngineTorque;
 
 		GetComponent<RMCSmoothCamera> ().UserTruck [PlayerPrefs.GetInt ("MyBike")].GetComponent<RMCRealisticMotorcycleController> ().Booster.SetActive (true);
 		GetComponent<RMCSmoothCamera> ().UserTruck [PlayerPrefs.GetInt ("MyBike")].GetComponent<RMCRealisticMotorcycleController> ().EngineTorque = 8000;
@@ -262,7 +258,7 @@ public class Play_Area : MonoBehaviour {
 		RMCRealisticMotorcycleController.Boost = false;
 
 		GetComponent<RMCSmoothCamera> ().UserTruck [PlayerPrefs.GetInt ("MyBike")].GetComponent<RMCRealisticMotorcycleController> ().Booster.SetActive (false);
-		GetComponent<RMCSmoothCamera> ().UserTruck [PlayerPrefs.GetInt ("MyBike")].GetComponent<RMCRealisticMotorcycleController> ().EngineTorque = AutoToruqe;
+		GetComponent<RMCSmoothCamera> ().UserTruck [PlayerPrefs.GetInt ("MyBike")].GetComponent<RMCRealisticMotorcycleController> ().EngineTorque = OldTorque;
 
 		Gas.interactable = true;
 		Break.interactable = true;
@@ -327,6 +323,6 @@ public class Play_Area : MonoBehaviour {
 	{
 		GameOver.enabled = false;
 		Time.timeScale = 1;
-		GetComponent<RMCSmoothCamera> ().UserTruck [PlayerPrefs.GetInt ("MyBike")].transform.position = BikePositin;
+		GetComponent<RMCSmoothCamera> ().UserTruck [PlayerPrefs.GetInt ("MyBike")].transform.position = BikePosition;
 	}
 }
